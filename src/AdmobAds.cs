@@ -8,7 +8,7 @@ public class AdmobAds : MonoBehaviour
 
     public static InterstitialAd interstitial;
 
-    public static RewardBasedVideoAd rewardBasedVideo;
+    public static RewardBasedVideoAd rewardBasedVideo = RewardBasedVideoAd.Instance;
 
     private static bool rewardBasedEventHandlersSet = false;
     

@@ -69,4 +69,20 @@ public class AdmobAdsTests
         Assert.DoesNotContain("InterstitialAd.Show", log);
         Assert.Contains("Admob HandleOnInterstitialAdLoaded", log);
     }
+
+    [Fact]
+    public void RewardedVideoLoadsFirstThenRewardsOnceEachShow()
+    {
+        StandInAd.Reward = new Reward { Type = "coins", Amount = 5 };
+        string first = Log(AdmobAds.showRewardVideoAds);
+        Assert.Contains("RewardBasedVideoAd.LoadAd xxx extras [] test devices [SIMULATOR]", first);
+        Assert.DoesNotContain("RewardBasedVideoAd.Show", first);
+        for (int show = 0; show < 2; show++)
+        {
+            string log = Log(AdmobAds.showRewardVideoAds);
+            string[] rewarded = log.Split(new[] { "User rewarded with: 5 coins" }, StringSplitOptions.None);
+            Assert.Equal(2, rewarded.Length);
+            Assert.Contains("Admob HandleRewardBasedVideoLoaded", rewarded[1]);
+        }
+    }
 }
