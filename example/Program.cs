@@ -9,7 +9,6 @@ public static class Program
     {
         foreach (string word in args)
         {
-            string[] reward = word.Split('=');
             switch (word)
             {
                 case "init":
@@ -29,6 +28,7 @@ public static class Program
                     StandInAd.Fill = word == "fill";
                     break;
                 default:
+                    string[] reward = word.Split('=');
                     if (reward.Length != 2)
                     {
                         Console.WriteLine("unknown word: " + word);
