@@ -117,17 +117,23 @@ namespace GoogleMobileAds.Api
             return loaded;
         }
 
-        protected void Load(AdRequest request)
+        public void Destroy()
+        {
+            Console.WriteLine(GetType().Name + ".Destroy " + adUnitId);
+        }
+
+        protected void Load(AdRequest request, string error = null)
         {
             Console.WriteLine(GetType().Name + ".LoadAd " + adUnitId + " " + request);
-            loaded = Fill;
-            if (Fill)
+            error = error ?? (Fill ? null : "No fill");
+            loaded = error == null;
+            if (loaded)
             {
                 OnAdLoaded?.Invoke(this, EventArgs.Empty);
             }
             else
             {
-                OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+                OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = error });
             }
         }
 
@@ -164,8 +170,13 @@ namespace GoogleMobileAds.Api
         }
     }
 
+    /// <summary>
+    /// As in the plugin, an interstitial is used once: after it has been shown it loads no other ad.
+    /// </summary>
     public class InterstitialAd : StandInAd
     {
+        private bool shown;
+
         public InterstitialAd(string adUnitId)
         {
             this.adUnitId = adUnitId;
@@ -173,11 +184,12 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            Load(request);
+            Load(request, shown ? "Interstitial already used" : null);
         }
 
         public void Show()
         {
+            shown = true;
             Play(() => { });
         }
     }
