@@ -102,7 +102,11 @@ public class AdmobAds : MonoBehaviour
 	public static void RequestBanner(){
         string adUnitId = "ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX";
 
-        // Each call builds a new banner; the previous banner object is not destroyed here.
+        // Each call builds a new banner and destroys the previous one.
+        if (bannerView != null)
+        {
+            bannerView.Destroy();
+        }
         bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.Bottom);
         bannerView.OnAdLoaded += HandleOnAdLoaded;
         bannerView.OnAdFailedToLoad += HandleOnAdFailedToLoad;
@@ -144,8 +148,8 @@ public class AdmobAds : MonoBehaviour
     public static void RequestInterstitial()
     {
         string adUnitId = "ca-app-pub-XXXXXXXXXXXXXXXX/YYYYYYYYYY";
-        // The same interstitial object is reused across reloads, and handlers are attached only
-        // when it is created, so each event reaches each handler once.
+        // An interstitial object that has not been shown is reused across reloads, and handlers are
+        // attached only when it is created, so each event reaches each handler once.
         if (interstitial == null)
         {
             interstitial = new InterstitialAd(adUnitId);
@@ -167,8 +171,10 @@ public class AdmobAds : MonoBehaviour
     private static void HandleOnInterstitialAdClosed(object sender, EventArgs e)
     {
         UnityEngine.Debug.Log("Admob HandleOnInterstitialAdClosed");
-        // A shown interstitial cannot be shown again, so a fresh one is loaded right after closing
-        // to be ready for the next session break.
+        // A shown interstitial cannot be shown again, so it is destroyed and a fresh one is loaded
+        // right after closing to be ready for the next session break.
+        interstitial.Destroy();
+        interstitial = null;
         RequestInterstitial();
     }
 

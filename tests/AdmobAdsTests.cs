@@ -50,13 +50,14 @@ public class AdmobAdsTests
     }
 
     [Fact]
-    public void LoadedInterstitialIsShownAndReloadedAfterClosing()
+    public void LoadedInterstitialIsShownAndAFreshOneLoadedAfterClosing()
     {
         AdmobAds.initAdmob();
         string log = Log(AdmobAds.showAdmobFull);
         int shown = log.IndexOf("InterstitialAd.Show");
         Assert.True(shown >= 0);
         Assert.True(log.IndexOf("Admob HandleOnInterstitialAdLoaded", shown) > shown);
+        Assert.Contains("InterstitialAd.Show", Log(AdmobAds.showAdmobFull));
     }
 
     [Fact]
